@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component adds no behaviour.
+/// </summary>
+public class PointInitiator : MonoBehaviour {
+	void Start () {
+	}
+
+	// Update is called once per frame
+	void Update () {
+	}
+}
