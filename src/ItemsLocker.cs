@@ -28,7 +28,7 @@ public class ItemsLocker : MonoBehaviour {
 	{
 		// Hides the prompt first so it is gone whatever the opened URL does.
 		CancelClicked ();
-		Application.OpenURL (GlobalValues.RateUSLink);
+		Application.OpenURL (MostUsedMethod.Instance.getRateUsLink());
 		UnlockSettings.Rated = 1f;
 		UnlockSettings.Save ();
 		Refresh ();
@@ -39,13 +39,13 @@ public class ItemsLocker : MonoBehaviour {
 		CancelClicked ();
 		// Uses the link in GlobalValues.fb when the app with this package name is installed,
 		// otherwise GlobalValues.facebook.
-		if (CheckFacebookAppInstall.checkPackageAppIsPresent ("com.facebook.katana"))
+		if (MostUsedMethod.checkPackageAppIsPresent ("com.facebook.katana"))
 		{
-			Application.OpenURL (GlobalValues.fb);
+			Application.OpenURL (MostUsedMethod.Instance.fb);
 		}
 		else
 		{
-			Application.OpenURL (GlobalValues.facebook);
+			Application.OpenURL (MostUsedMethod.Instance.facebook);
 		}
 		// Unlocks on the click itself; nothing checks that a like happened.
 		UnlockSettings.Liked = 1f;

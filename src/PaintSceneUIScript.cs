@@ -217,7 +217,7 @@ public class PaintSceneUIScript : AdsCalling
 
     public void ShareImage(Texture2D texture)
     {
-        string Link = GlobalValues.RateUSLink;
+        string Link = MostUsedMethod.Instance.getRateUsLink();
         string DefaultShareText = "This Game is Awsome Play it and show your best art.";
         try
         {

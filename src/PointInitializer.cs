@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using uCPf;
 using unitycoder_MobilePaint;
-using SERIALIZER;
 
 /// <summary>
 /// Drives the numbered picture screen. Child 0 of this object is the label prefab instance, and its
