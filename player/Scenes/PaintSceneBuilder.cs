@@ -115,9 +115,9 @@ public static class PaintSceneBuilder
         // The completion panel waits below the screen until CompleteRegion moves it to CompletionShowPosition.
         GameObject showPosition = PaintKit.Ui("CompletionShowPosition", ui, 0, 0, 10, 10).gameObject;
         GameObject completion = PaintKit.Img("CompletionPanel", ui, 0, -1500, 1000, 900, Color.white).gameObject;
-        PaintKit.Btn("Share", completion.transform, -300, -300, 250, 100, mergers.ShareEnable, "Share");
+        PaintKit.Btn("ShareCompleted", completion.transform, -300, -300, 250, 100, mergers.ShareEnable, "Share");
         PaintKit.Btn("ShareMerged", completion.transform, 0, -300, 250, 100, () => fc.Sharing(GlobalValues.EditedImage), "Share picture");
-        PaintKit.Btn("SaveToGallery", completion.transform, 300, -300, 250, 100, pi.SaveImageToGallery, "Save");
+        PaintKit.Btn("SaveCompleted", completion.transform, 300, -300, 250, 100, pi.SaveImageToGallery, "Save");
         PaintKit.Btn("Gallery", completion.transform, -150, -420, 250, 100, fc.OnGallery, "Gallery");
         PaintKit.Btn("Home", completion.transform, 150, -420, 250, 100, fc.OnHomeScene, "Home");
         Button menu = PaintKit.Btn("Menu", completion.transform, 0, 400, 100, 100, null);

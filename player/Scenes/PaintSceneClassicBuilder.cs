@@ -50,7 +50,7 @@ public static class PaintSceneClassicBuilder
         PaintKit.Btn("Undo", header, -280, 0, 120, 120, ui.UndoPaint, "Undo");
         PaintKit.Btn("Redo", header, -130, 0, 120, 120, ui.ReDoPaint, "Redo");
         PaintKit.Btn("Erase", header, 20, 0, 120, 120, ui.ShowEraseDialog, "New");
-        PaintKit.Btn("Save", header, 170, 0, 120, 120, ui.OPenSavePanel, "Save");
+        PaintKit.Btn("SaveMenu", header, 170, 0, 120, 120, ui.OPenSavePanel, "Save");
         PaintKit.Btn("HideShow", header, 460, 0, 120, 120, ui.HideShowButtons, "^");
 
         // The footer: the tools (MyController marks the chosen one), the colour wheel, the swatches and the options.
@@ -145,8 +145,8 @@ public static class PaintSceneClassicBuilder
         painter.ColorDial = colorDial;
         painter.colorCircle = SamplePictures.ColorWheel;
         painter.gskin = new GUISkin { name = "PaintSkin" };
-        PaintKit.Btn("Ok", colorDial.transform, -150, -330, 250, 100, painter.OkBtn, "OK");
-        PaintKit.Btn("Cancel", colorDial.transform, 150, -330, 250, 100, painter.CancelBtn, "Cancel");
+        PaintKit.Btn("WheelOk", colorDial.transform, -150, -330, 250, 100, painter.OkBtn, "OK");
+        PaintKit.Btn("WheelCancel", colorDial.transform, 150, -330, 250, 100, painter.CancelBtn, "Cancel");
         colorDial.SetActive(false);
 
         Image fadingPanel = PaintKit.Img("FadingPanel", root, 0, 0, 1080, 1920, Color.black);

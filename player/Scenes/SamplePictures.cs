@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 public static class SamplePictures
 {
-    /// <summary>"PrefabsData/0" .. "PrefabsData/(Count-1)": one numbered layout serves every picture.</summary>
-    public const int Count = 210;
+    /// <summary>"PrefabsData/0" .. "PrefabsData/(Count-1)": one numbered layout serves every gallery picture.</summary>
+    public const int Count = Build.PictureCount;
     /// <summary>GalleryScene.resourcePath of the classic composition: the sprites are "Pictures/Picture (i)".</summary>
     public const string ClassicResourcePath = "Pictures/Picture (";
     /// <summary>GalleryScene starts nine tiles at once, so there are at least nine.</summary>
@@ -86,8 +86,7 @@ public static class SamplePictures
             for (int i = 0; i < Labels.GetLength(0); i++)
             {
                 if (Labels[i, 0] != g) continue;
-                Text label = PaintKit.Label(count.ToString(), group.transform, g.ToString(), Labels[i, 3], Color.black,
-                    Labels[i, 1] - 500, Labels[i, 2] - 500);
+                Text label = PaintKit.Label(count.ToString(), group.transform, g.ToString(), Labels[i, 3], Color.black);
                 label.transform.localPosition = new Vector3(Labels[i, 1] - 500, Labels[i, 2] - 500, -1f);
                 count++;
             }
