@@ -37,8 +37,8 @@ public class ItemsLocker : MonoBehaviour {
 	public void LikeClicked()
 	{
 		CancelClicked ();
-		// Uses the link in GlobalValues.fb when the app with this package name is installed,
-		// otherwise GlobalValues.facebook.
+		// Uses the link in MostUsedMethod.fb when the app with this package name is installed,
+		// otherwise MostUsedMethod.facebook.
 		if (MostUsedMethod.checkPackageAppIsPresent ("com.facebook.katana"))
 		{
 			Application.OpenURL (MostUsedMethod.Instance.fb);
