@@ -116,6 +116,7 @@ namespace UnityEngine
             CallAll("OnGUI");
             endOfFrame = true;
             Coroutines.Run();
+            ScreenCapture.WritePending();
             endOfFrame = false;
             ProcessDestroyQueue();
             ProcessLoads();
@@ -281,6 +282,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentT == null && (all || !go.isAsset)) DestroyTree(go, false);
             Coroutines.Clear();
+            ScreenCapture.pending.Clear();
             invokes.Clear();
             destroyQueue.Clear();
             loads.Clear();
