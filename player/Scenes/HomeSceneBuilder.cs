@@ -24,7 +24,9 @@ public static class HomeSceneBuilder
         HomeScene home = Add<HomeScene>(Obj("HomeScene"));
 
         GameObject canvas = UiCanvas();
-        Add<BackGroundEffect>(Panel("Background", canvas, 1080, 1920));
+        GameObject background = Panel("Background", canvas, 1080, 1920);
+        Add<Image>(background);   // the graphic GradationUI colours
+        Add<BackGroundEffect>(background);
         Add<IconRotater>(Img("Sun", canvas, Color.yellow, Blank("Sun")).gameObject);
         GameObject decor = Panel("Decor", canvas, 1080, 1920);
         Add<ScreenResolutionSetter>(decor);

@@ -15,7 +15,8 @@ namespace UnityEngine
         public static readonly List<string> Intents = new List<string>();
         public static bool QuitRequested;
         public static string Identifier = "com.example.coloringbook";
-        public static SystemLanguage Language = SystemLanguage.English;
+        // Application.systemLanguage: the COLORINGBOOK_LANGUAGE environment variable (e.g. Russian), else English.
+        public static SystemLanguage Language = Enum.TryParse(Environment.GetEnvironmentVariable("COLORINGBOOK_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English;
 
         static string dataPath;
         // Application.persistentDataPath: set here, else the COLORINGBOOK_DATA environment variable, else ~/.coloringbook.
