@@ -7,6 +7,7 @@ public static class Program
     public static void Main(string[] args)
     {
         Scenes.Register(Array.IndexOf(args, "classic") >= 0);
+        GoogleMobileAdsDemoScript.Offline = Array.IndexOf(args, "offline") >= 0;
         Host.LoadScene("HomeScene");
         Host.RunFrames(3);
         string line;

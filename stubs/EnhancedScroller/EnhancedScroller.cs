@@ -39,6 +39,7 @@ namespace EnhancedUI.EnhancedScroller
         private bool _loadPending;
         private float _scrollPosition;
         private Transform _container;
+        private float? _dragY;
         private float[] _starts = new float[0];
         private float[] _sizes = new float[0];
         private readonly List<EnhancedScrollerCellView> _active = new List<EnhancedScrollerCellView>();
@@ -98,6 +99,15 @@ namespace EnhancedUI.EnhancedScroller
         {
             if (_loadPending && _delegate != null)
                 ScrollPosition = _scrollPosition;
+            // A drag that starts on the list scrolls it (a drag up shows the cells below), as its ScrollRect does.
+            Vector3 m = Input.mousePosition, c = transform.position;
+            if (Input.GetMouseButtonDown(0))
+                _dragY = Mathf.Abs(m.x - c.x) <= GetComponent<RectTransform>().rect.width / 2 && Mathf.Abs(m.y - c.y) <= ViewHeight / 2 ? m.y : (float?)null;
+            else if (_dragY.HasValue && Input.GetMouseButton(0) && _delegate != null)
+            {
+                ScrollPosition = _scrollPosition + m.y - _dragY.Value;
+                _dragY = m.y;
+            }
         }
 
         // Asks the Delegate again for everything and shows the list from the top.
