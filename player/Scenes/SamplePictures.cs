@@ -9,8 +9,8 @@ public static class SamplePictures
     public const int Count = Build.PictureCount;
     /// <summary>GalleryScene.resourcePath of the classic composition: the sprites are "Pictures/Picture (i)".</summary>
     public const string ClassicResourcePath = "Pictures/Picture (";
-    /// <summary>GalleryScene starts nine tiles at once, so there are at least nine.</summary>
-    public const int ClassicCount = 9;
+    /// <summary>GalleryScene starts nine tiles at once, then one more per finished tile: more than nine show both.</summary>
+    public const int ClassicCount = 12;
     /// <summary>"Brushes/Brush0..3": the four sizes SelectBrush("Brushes") loads for the texture brush.</summary>
     public const string BrushPath = "Brushes";
     /// <summary>The layer of the drawing quad; the paint masks hold only this layer.</summary>
