@@ -211,8 +211,6 @@ public class PaintingScript : MonoBehaviour
         brush.SetBrushHardnes(10);
         Drawing.NumSamples = AntiAlias;
         desolvescript.MergeImages();
-        // Alpha 0 colour; the UI sets a real colour before the player paints.
-        GlobalValues.currentColor = new Color(0f,0f,0f,0f);
     }
 
     private void Update()

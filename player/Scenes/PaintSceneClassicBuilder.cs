@@ -189,7 +189,7 @@ public static class PaintSceneClassicBuilder
         ui.desolvesprite = desolve;
         ui.ShareImagePanelImage = preview;
 
-        // The paint panel's event trigger: a press on the picture calls these around it.
-        Commands.PressHooks.Add((ui.PointerDownPaintEnable, ui.PointerUPPaintDisable));
+        // The paint panel's event trigger: a press on the picture calls these around it (the open wheel dialog covers it).
+        Commands.PressHooks.Add((() => { if (!colorDial.activeSelf) ui.PointerDownPaintEnable(); }, ui.PointerUPPaintDisable));
     }
 }
