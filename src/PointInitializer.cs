@@ -95,12 +95,13 @@ public class PointInitializer : MonoBehaviour {
 	}
 
 	private void showAllTexts() {
-		
+		TotalAreas = 0;
 		for (int j = 0; j < (this.transform.GetChild(0).childCount); j++) {
 			this.transform.GetChild(0).GetChild(j).gameObject.SetActive(true);
 			for (int k = 0; k < (this.transform.GetChild(0).GetChild(j).childCount); k++) {
 				Text text = this.transform.GetChild(0).GetChild(j).GetChild(k).gameObject.GetComponent<Text>();
 				text.enabled = false;
+				TotalAreas++;
 				if (textObjs.ContainsKey(text.fontSize))
 				{
 					textObjs[text.fontSize].Add(text.gameObject);

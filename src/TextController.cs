@@ -63,7 +63,10 @@ public class TextController : MonoBehaviour {
         }
         updateChildCount();
         if (transform.name.Equals("0"))
+        {
+            StartCoroutine(EnableNextColor());
             transform.root.GetComponent<PointInitializer>().CompleteRegion();
+        }
     }
 
     IEnumerator EnableNextColor()
@@ -106,6 +109,7 @@ public class TextController : MonoBehaviour {
         }
         // The region's name carries its active marker count, and other code compares it with "0".
         transform.name = count + "";
+        transform.root.GetComponent<PointInitializer>().UpdateColoredAreasCount();
         ButtonListener[] a = FindObjectsOfType<ButtonListener>();
         foreach (ButtonListener b in a)
         {
