@@ -64,7 +64,8 @@ public class TextController : MonoBehaviour {
         updateChildCount();
         if (transform.name.Equals("0"))
         {
-            StartCoroutine(EnableNextColor());
+            if (ButtonListener.SelectedButton) // after a paint, not the rescan of a resumed picture
+                StartCoroutine(EnableNextColor());
             transform.root.GetComponent<PointInitializer>().CompleteRegion();
         }
     }
