@@ -63,7 +63,11 @@ public class TextController : MonoBehaviour {
         }
         updateChildCount();
         if (transform.name.Equals("0"))
+        {
+            if (ButtonListener.SelectedButton) // after a paint, not the rescan of a resumed picture
+                StartCoroutine(EnableNextColor());
             transform.root.GetComponent<PointInitializer>().CompleteRegion();
+        }
     }
 
     IEnumerator EnableNextColor()
@@ -106,6 +110,7 @@ public class TextController : MonoBehaviour {
         }
         // The region's name carries its active marker count, and other code compares it with "0".
         transform.name = count + "";
+        transform.root.GetComponent<PointInitializer>().UpdateColoredAreasCount();
         ButtonListener[] a = FindObjectsOfType<ButtonListener>();
         foreach (ButtonListener b in a)
         {
