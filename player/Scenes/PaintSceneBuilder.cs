@@ -1,6 +1,5 @@
 // The start's PaintScene, default composition (paint by number): what the scene file would hold, written in code.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -93,7 +92,7 @@ public static class PaintSceneBuilder
         GameObject tutorialPanel = PaintKit.Ui("ColorSelectionTutorialPanel", ui, 0, 0, 1080, 1920).gameObject;
         CustomColorSelectionTutorial tutorial = tutorialPanel.AddComponent<CustomColorSelectionTutorial>();
         tutorial.Hand = PaintKit.Img("Hand", tutorialPanel.transform, 0, 0, 120, 120, Color.white).gameObject;
-        tutorial.hands = new[] { PaintKit.Blank("HandUp", Color.white), PaintKit.Blank("HandDown", new Color(0.9f, 0.9f, 0.9f)) };
+        tutorial.hands = new[] { global::Build.Blank("HandUp", Color.white), global::Build.Blank("HandDown", new Color(0.9f, 0.9f, 0.9f)) };
         Button dontShow = PaintKit.Btn("DontShowAgain", tutorialPanel.transform, 0, -300, 400, 80, null, "Don't show again");
         Toggle toggle = dontShow.gameObject.AddComponent<Toggle>();
         toggle.isOn = false;
@@ -150,15 +149,15 @@ public static class PaintSceneBuilder
         controller.ScreenBottomRight = screenCorners[3];
         controller.ColorSelectionPanel = picking;
         zoom.MoveLimit = 500f;
-        zoom.move = PaintKit.Blank("Move", Color.white);
-        zoom.zoom = PaintKit.Blank("Zoom", Color.white);
+        zoom.move = global::Build.Blank("Move", Color.white);
+        zoom.zoom = global::Build.Blank("Zoom", Color.white);
         zoom.ResetButton = resetZoom.gameObject;
 
         pi.ReferencePrefabImage = SamplePictures.PaletteButton;
         pi.Content = content;
         pi.box = quad;
         pi.completion = completion;
-        pi.brushIcons = new[] { PaintKit.Blank("BrushOff", Color.white), PaintKit.Blank("BrushOn", Color.yellow) };
+        pi.brushIcons = new[] { global::Build.Blank("BrushOff", Color.white), global::Build.Blank("BrushOn", Color.yellow) };
         brushIcon.sprite = pi.brushIcons[0];
         pi.TopBackButton = back.gameObject;
         pi.ColorSelectionPanel = picking;
@@ -221,22 +220,6 @@ internal static class PaintKit
         if (click != null) button.onClick.AddListener(click);
         if (caption != null) Label("Text", image.transform, caption, 32, Color.black);
         return button;
-    }
-
-    // A private [SerializeField] field, set as the inspector would.
-    internal static void SetField(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
-
-    // Placeholder art: a small solid sprite.
-    internal static Sprite Blank(string name, Color color)
-    {
-        Texture2D t = Tex(4, 4, (x, y) => color);
-        t.name = name;
-        Sprite s = Sprite.Create(t, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f), 100f);
-        s.name = name;
-        return s;
     }
 
     internal static Texture2D Tex(int w, int h, Func<int, int, Color32> pixel)

@@ -182,7 +182,7 @@ public static class PaintSceneClassicBuilder
         ui.anim = brushPanel;
         ui.BackgroundColors = backdropColors;
         ui.buttonsImage = tools.ToArray();
-        PaintKit.SetField(ui, "FillImageSprite", canvas);
+        global::Build.SetField(ui, "FillImageSprite", canvas);
         ui.PaintTextureSprite = canvas;
         ui.brush_Size_Images = sizeImages;
         ui.BrushImages = brushImages.ToArray();

@@ -68,7 +68,7 @@ public static class SamplePictures
         ButtonListener listener = button.AddComponent<ButtonListener>();
         button.AddComponent<Button>().onClick.AddListener(listener.OnColorClick);
         PaintKit.Label("Number", button.transform, "0", 50, Color.black);
-        PaintKit.Img("Tick", button.transform, 30, -30, 50, 50, Color.white, PaintKit.Blank("Tick", Color.green)).gameObject.SetActive(false);
+        PaintKit.Img("Tick", button.transform, 30, -30, 50, 50, Color.white, Build.Blank("Tick", Color.green)).gameObject.SetActive(false);
         PaletteButton = button;
     }
 
