@@ -144,6 +144,7 @@ public static class Commands
     static void Press(Vector2 p)
     {
         Hooks(true);
+        if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(null); // a press on no UI clears the selection
         Host.SetMouse(p, true);
         Host.SetTouches(T(0, p, Vector2.zero, TouchPhase.Began));
         Host.RunFrames(1);

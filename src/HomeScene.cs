@@ -30,6 +30,7 @@ public class HomeScene : MonoBehaviour {
 			// Kept across scene loads so the single banner stays up after leaving the home screen.
 			DontDestroyOnLoad (AddBanner);
 		}
+		setUpVolume();
 	}
 
 	public void RemoveAdsSuccess()
@@ -101,6 +102,7 @@ public class HomeScene : MonoBehaviour {
 
 		SoundSettings.BeepSound.volume =  PlayerPrefs.GetFloat("Volume",0.5f);
 		SoundSettings.BGSound.volume = PlayerPrefs.GetFloat("Volume",0.5f);
+		SoundSettings.SuccessSound.volume = PlayerPrefs.GetFloat("Volume",0.5f);
 		// Volume is treated as two states, 0.5 (on) or anything else (off); icon 1 shows on, icon
 		// 0 off.
 		if(PlayerPrefs.GetFloat("Volume",0.5f)==0.5f)

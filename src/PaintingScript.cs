@@ -204,6 +204,7 @@ public class PaintingScript : MonoBehaviour
         // elsewhere.
         brush.SetTexture(texture);
         GlobalValues.UndoBrushHistory.Clear();
+        GlobalValues.RedoBrushHistory.Clear();
         // Widths for brush slots 0, 1 and 2.
         brush.SetBrushWidth(3, 0);
         brush.SetBrushWidth(7, 1);

@@ -94,7 +94,6 @@ public static class HomeSceneBuilder
         home.add_Banner_Prefab = SamplePrefabs.Banner;
         home.volumeIcons = new[] { Blank("VolumeOff"), Blank("VolumeOn") };
         home.VolumeIcon = sound.GetComponent<Image>();
-        home.VolumeIcon.sprite = home.volumeIcons[1];
     }
 
     /// <summary>

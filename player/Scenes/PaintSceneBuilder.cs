@@ -98,11 +98,6 @@ public static class PaintSceneBuilder
         toggle.isOn = false;
         toggle.onValueChanged.AddListener(on => tutorial.CustomTutorialToggleAction(toggle));
         dontShow.onClick.AddListener(() => toggle.isOn = !toggle.isOn);
-        PaintKit.Btn("Close", tutorialPanel.transform, 0, -420, 250, 100, () =>
-        {
-            tutorialPanel.SetActive(false);
-            paint.enableMouse = true;
-        }, "OK");
         tutorialPanel.SetActive(false);
 
         // The screen corners CameraController keeps (positions set in its Start).

@@ -115,6 +115,9 @@ public class FreePaintTests
         Assert.True(White(Px(64, 96)));
         Assert.Equal(Color.black, Px(64, 63));
         Assert.False(Game.Find("Canvas/EraseDialog").activeSelf);
+        // A new picture starts with no redo left from the last one.
+        Game.Run(Top, "click Canvas/Header/Undo", "click Canvas/Header/Back", "frames 60", "click Canvas/List/Child0", "frames 2", "click Canvas/Header/Redo");
+        Assert.True(White(Px(64, 96)));
     }
 
     [Fact]

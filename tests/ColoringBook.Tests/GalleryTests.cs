@@ -30,7 +30,7 @@ public class GalleryTests
     {
         ToGallery();
         Game.Run("click " + List + "Cell 137/Slot1/218", "frames 100", "click Canvas/ColorsPanel/Content/0",
-            "click Canvas/ColorSelectionTutorialPanel/Close", "tap 540 960", "click Canvas/Header/Back", "frames 100");
+            "click Canvas/ColorsPanel/Content/0", "click Canvas/ColorSelectionPanel/Default", "tap 540 960", "click Canvas/Header/Back", "frames 100");
         ScrollTo(137);
     }
 

@@ -80,12 +80,14 @@ public class HomeTests
     public void SoundToggleFlipsVolumeBetweenHalfAndZero()
     {
         Game.Start();
-        Game.Run("click Canvas/TopPanel/SoundButton");
+        Game.Run("click Canvas/TopPanel/SoundButton", "scene HomeScene"); // off, then the home screen anew
         Assert.Equal(0f, PlayerPrefs.GetFloat("Volume", 0.5f));
         Assert.Equal(0f, SoundSettings.BGSound.volume);
+        Assert.Equal(0f, SoundSettings.SuccessSound.volume);
         Assert.Equal("VolumeOff", Game.Find<Image>("Canvas/TopPanel/SoundButton").sprite.name);
         Game.Run("click Canvas/TopPanel/SoundButton");
         Assert.Equal(0.5f, SoundSettings.BeepSound.volume);
+        Assert.Equal(0.5f, SoundSettings.SuccessSound.volume);
         Assert.Equal("VolumeOn", Game.Find<Image>("Canvas/TopPanel/SoundButton").sprite.name);
 
         // Any other stored volume counts as off: the toggle turns it on.
@@ -176,6 +178,7 @@ public class HomeTests
         int[] adPlaces = Enumerable.Range(0, 108).Where(i => names[i] == "Ad").ToArray();
         Assert.Equal(Enumerable.Range(0, 10).SelectMany(p => new[] { p * 10 + 8, p * 10 + 9 }), adPlaces);
         Assert.Equal(20, GlobalValues.lastLoadedAd);
+        Assert.Equal(Enumerable.Range(1, 20).Select(n => n.ToString()), adPlaces.Select(i => content.GetChild(i).GetChild(0).GetComponent<RawImage>().texture?.name));
 
         bool Locked(int i) { return Game.Find("Canvas/HomeGrid/Content/" + i + "/Image/Lock").activeSelf; }
         Assert.False(Locked(47) || Locked(50));

@@ -8,7 +8,8 @@ public class PaintByNumberTests
 {
     const string Cell = "Canvas/ScrollPanel/Scroller/Container/Cell 139/Slot1/222";
     const string Hints = "Canvas/Header/Hint/HintCount", Percent = "Canvas/Header/Percentage";
-    const string Close = "click Canvas/ColorSelectionTutorialPanel/Close";
+    // The tutorial's way out: the chosen number again opens the colour panel, whose Default enables painting.
+    static string[] Close => new[] { "click Canvas/ColorsPanel/Content/" + ButtonListener.SelectedButton.transform.GetSiblingIndex(), "click Canvas/ColorSelectionPanel/Default" };
     // Each number's label pixels on the 1000 x 1000 canvas.
     static readonly int[][][] Labels =
     {
@@ -32,7 +33,7 @@ public class PaintByNumberTests
     // The default view maps texture pixel (x, y) to this screen point.
     static string Tap(int x, int y) => $"tap {((x - 500) / 1125f + 0.5f) * 1080f:0} {((y - 500) / 2000f + 0.5f) * 1920f:0}";
 
-    static void Choose(int number) => Game.Run("click Canvas/ColorsPanel/Content/" + number, Close);
+    static void Choose(int number) { Game.Run("click Canvas/ColorsPanel/Content/" + number); Game.Run(Close); }
 
     static void PaintAll(int number)
     {
@@ -72,7 +73,9 @@ public class PaintByNumberTests
         GameObject tutorial = Game.Find("Canvas/ColorSelectionTutorialPanel");
         Assert.True(tutorial.activeSelf);
         Assert.Equal("HandDown", Game.Find<Image>("Canvas/ColorSelectionTutorialPanel/Hand").sprite.name);
-        Game.Run("click Canvas/ColorSelectionTutorialPanel/DontShowAgain", Close, "click Canvas/ColorsPanel/Content/1", "frames 2");
+        Game.Run("click Canvas/ColorSelectionTutorialPanel/DontShowAgain");
+        Game.Run(Close);
+        Game.Run("click Canvas/ColorsPanel/Content/1", "frames 2");
         Assert.Equal(1, PlayerPrefs.GetInt("CustomColorTutorial", 0));
         Assert.False(tutorial.activeSelf);
         Assert.Equal(new Color32(255, 255, 255, 255), Pixel(500, 500));
@@ -115,7 +118,8 @@ public class PaintByNumberTests
         Game.Run("scene Gallery", "frames 600", "click " + Cell, "frames 100");
         Choose(0);
         PaintAll(0);
-        Game.Run(Close, Tap(500, 168), "frames 10", "click Canvas/Header/Back", "frames 200");
+        Game.Run(Close);
+        Game.Run(Tap(500, 168), "frames 10", "click Canvas/Header/Back", "frames 200");
         Assert.True(Game.Printed("SCENE Gallery"));
         Assert.Equal("", Game.Find<RawImage>(Cell).texture.name); // the new thumbnail
         Game.Run("click " + Cell, "frames 5");
@@ -177,7 +181,8 @@ public class PaintByNumberTests
         Game.Run("click Canvas/Header/DefaultPosition", "frames 20");
         Assert.False(DefaultPos.interactable);
         PaintAll(4);
-        Game.Run("click Canvas/ColorsPanel/Content/4", Close, "click Canvas/Header/Hint");
+        Choose(4);
+        Game.Run("click Canvas/Header/Hint");
         Assert.Equal("No Selected Number found", Text("Toast(Clone)/Message"));
     }
 
@@ -234,7 +239,7 @@ public class PaintByNumberTests
         Assert.Equal(Vector3.zero, drawing.position); // zoomed out, the picture already fills the bounds
         Game.Run("pinch 600", "frames 20");
         Assert.InRange(cam.orthographicSize, 390f, 410f);
-        Game.Run("drag 540 960 300 700", "frames 5");
+        Game.Run("click Canvas/ColorsPanel/Content/0", "drag 540 960 300 700", "frames 5"); // the press clears the selection
         Assert.True(drawing.position.x < 0 && drawing.position.y < 0);
         Assert.True(DefaultPos.interactable);
         Game.Run("click Canvas/Header/DefaultPosition", "frames 30");
