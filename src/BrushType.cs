@@ -27,9 +27,10 @@ public class BrushType {
         float distance = Vector2.SqrMagnitude( p1 - p2 );
         distance = Mathf.Sqrt(distance);
 
-        // A p2 at the origin is treated as p1, collapsing the segment to a point.
+        // A p2 at the origin is treated as p1, collapsing the segment to a point of no length.
         if( p2 == Vector2.zero ){
             p2 = p1;
+            distance = 0;
         }
         //MonoColor FixedBrush Solid Line
         if( type == 1 ){

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using unitycoder_MobilePaint;
@@ -55,7 +56,7 @@ public class ButtonListener : AdsCalling
             if(customColors != string.Empty)
             {
                 string[] rgb = customColors.Split(',');
-                Color c = new Color(float.Parse(rgb[0]), float.Parse(rgb[1]), float.Parse(rgb[2]));
+                Color c = new Color(float.Parse(rgb[0], CultureInfo.InvariantCulture), float.Parse(rgb[1], CultureInfo.InvariantCulture), float.Parse(rgb[2], CultureInfo.InvariantCulture));
                 FindObjectOfType<PointInitializer>()._colorPicker.color = c;
                 FindObjectOfType<PointInitializer>()._colorPicker.UpdateUI();
             }

@@ -151,10 +151,10 @@ public class CameraController : MonoBehaviour
     //For the default button
     public void defaultPosAssigner()
     {
-        // Puts the camera at the origin and pan and zoom back to zero and fully zoomed out; the
-        // canvas follows on the next Update.
+        // Puts the camera at the origin, the pan back to the canvas's starting position and the zoom
+        // fully out; the canvas follows on the next Update.
         transform.position = new Vector3(0, 0, -10);
-        lerpPan = Vector3.zero;
+        lerpPan = CamDefaultPos;
         lerpZoom = 1000f;
     }
 }

@@ -36,10 +36,10 @@ public class CameraZoom : MonoBehaviour
                     // The step scales with orthographicSize / 200 so drags cover more world when
                     // zoomed out: at size 900 a 10 px move shifts 45 units, opposite to the
                     // finger. A step is taken only while the absolute position stays under
-                    // |CameraDefaultPosition.x| + MoveLimit.
+                    // |CameraDefaultPosition| + MoveLimit on that axis.
                     if ((Mathf.Abs(transform.position.x - Input.GetTouch(0).deltaPosition.x * GetComponent<Camera>().orthographicSize / 200f) < Mathf.Abs(GlobalValues.CameraDefaultPosition.x) + MoveLimit))
                         transform.position -= new Vector3(Input.GetTouch(0).deltaPosition.x * GetComponent<Camera>().orthographicSize / 200f, 0, 0);
-                    if ((Mathf.Abs(transform.position.y - Input.GetTouch(0).deltaPosition.y * GetComponent<Camera>().orthographicSize / 200f) < Mathf.Abs(GlobalValues.CameraDefaultPosition.x) + MoveLimit))
+                    if ((Mathf.Abs(transform.position.y - Input.GetTouch(0).deltaPosition.y * GetComponent<Camera>().orthographicSize / 200f) < Mathf.Abs(GlobalValues.CameraDefaultPosition.y) + MoveLimit))
                         transform.position -= new Vector3(0, Input.GetTouch(0).deltaPosition.y * GetComponent<Camera>().orthographicSize / 200f, 0);
                 }
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)

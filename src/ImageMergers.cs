@@ -33,8 +33,9 @@ public class ImageMergers : MonoBehaviour
             float destF = 1f - T.a;
             float alpha = srcF + destF * B.a;
             // Standard "over" blend with straight alpha: the top pixel covers the base by T.a. For
-            // example, T.a = 0.5 over B.a = 1 gives alpha = 0.5 + 0.5 × 1 = 1.
-            var R = (T * srcF + B * B.a * destF) / alpha;
+            // example, T.a = 0.5 over B.a = 1 gives alpha = 0.5 + 0.5 × 1 = 1. Where both are fully
+            // transparent, so is the result.
+            var R = alpha > 0 ? (T * srcF + B * B.a * destF) / alpha : Color.clear;
             R.a = alpha;
             rData[i] = R;
         }

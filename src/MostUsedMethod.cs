@@ -1,5 +1,6 @@
 using System.IO;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
@@ -190,6 +191,7 @@ public class MostUsedMethod : MonoBehaviour {
 		for(int i=0;i<size;i++){
 			AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get",i);
 			string package2 = appInfo.Get<string>("packageName");
+			appInfo.Dispose();
 
 			// Exact, case-sensitive match on the package name.
 			if(package2.CompareTo(package) == 0)
@@ -218,7 +220,7 @@ public class MostUsedMethod : MonoBehaviour {
 			url = getshareUsLink();
 		}
 		
-		doSharing(url,message,takeScreenShot);
+		StartCoroutine(doSharing(url,message,takeScreenShot));
 		
 	}
 
@@ -230,17 +232,17 @@ public class MostUsedMethod : MonoBehaviour {
 		
 		isTakenAlread = true;
 	}
-	private  void doSharing(string url,string message,bool takeScreenShot)
+	private  IEnumerator doSharing(string url,string message,bool takeScreenShot)
 	{
+		string imagePath = System.IO.Path.Combine (Application.persistentDataPath, screenShotName);
 		if(takeScreenShot)
 		{
+			File.Delete(imagePath);
 			TakeScreenShotandSave();
+			// The older file is gone, so the read waits for the new capture.
+			yield return new WaitUntil(() => File.Exists(imagePath));
 		}
 		
-		string imagePath = System.IO.Path.Combine (Application.persistentDataPath, screenShotName);
-		
-		// Reads the screenshot file in the same frame it was requested, so a fresh capture may be
-		// missing and an older file may be shared instead.
 		var www = new WWW ("file://" + imagePath);
 		
 		// An empty read shares text only.
@@ -249,12 +251,13 @@ public class MostUsedMethod : MonoBehaviour {
 			Texture2D tex = www.texture;
 			
 			ShareImage(url,message, tex);
+			Destroy(tex);
 		} 
 		else 
 		{
 			ShareImage(url,message,null);
 		}
-		
+		www.Dispose();
 	}
 	public bool shouldShowRemoveAdsButton()
 	{
@@ -335,9 +338,8 @@ public class MostUsedMethod : MonoBehaviour {
 				
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");	
 				
-				// The last setType wins, so the intent goes out as image/jpeg although the file is
-				// PNG.
-				intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+				// The last setType wins, so the intent goes out as image/png, the file's type.
+				intentObject.Call<AndroidJavaObject>("setType", "image/png");
 				AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 				AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 				currentActivity.Call("startActivity", intentObject);	

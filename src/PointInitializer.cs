@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using uCPf;
@@ -75,7 +76,7 @@ public class PointInitializer : MonoBehaviour {
 			if (val != string.Empty)
 			{
 				string[] colData = val.Split(new char[] { ',' });
-				Color col = new Color(float.Parse(colData[0]), float.Parse(colData[1]), float.Parse(colData[2]));
+				Color col = new Color(float.Parse(colData[0], CultureInfo.InvariantCulture), float.Parse(colData[1], CultureInfo.InvariantCulture), float.Parse(colData[2], CultureInfo.InvariantCulture));
 				s.GetComponent<Image>().color = col;
 			}
 			else
@@ -250,7 +251,7 @@ public class PointInitializer : MonoBehaviour {
 			ButtonListener.SelectedButton.GetComponent<Image>().color = SelectedColor;
 			this.transform.GetChild(0).GetChild(ButtonListener.SelectedButton.transform.GetSiblingIndex()).GetComponent<myColor>().CustomColor = SelectedColor;
 			GlobalValues.CurrentlySelectedButtonColor = SelectedColor;
-			PlayerPrefs.SetString("CustomColor," + GlobalValues.LoadedSpriteName + "," + ButtonListener.SelectedButton.transform.GetSiblingIndex(), (SelectedColor.r + "," + SelectedColor.g + "," + SelectedColor.b));
+			PlayerPrefs.SetString("CustomColor," + GlobalValues.LoadedSpriteName + "," + ButtonListener.SelectedButton.transform.GetSiblingIndex(), (SelectedColor.r.ToString(CultureInfo.InvariantCulture) + "," + SelectedColor.g.ToString(CultureInfo.InvariantCulture) + "," + SelectedColor.b.ToString(CultureInfo.InvariantCulture)));
 			this.transform.GetComponent<MobilePaint>().paintColor = SelectedColor;
 			StartCoroutine(UpdateAllParts(SelectedColor));
 		}
@@ -427,9 +428,10 @@ public class PointInitializer : MonoBehaviour {
 			float destF = 1f - T.a;
 
 			// Standard "over" blend of the top over the bottom. With top alpha 0.25 over an opaque
-			// bottom, alpha is 1 and the colour is 0.25·top + 0.75·bottom.
+			// bottom, alpha is 1 and the colour is 0.25·top + 0.75·bottom. Where both are fully
+			// transparent, so is the result.
 			float alpha = srcF + destF * B.a;
-			Color R = (T * srcF + B * B.a * destF) / alpha;
+			Color R = alpha > 0 ? (T * srcF + B * B.a * destF) / alpha : Color.clear;
 			R.a = alpha;
 			rData[i] = R;
 		}
@@ -438,6 +440,7 @@ public class PointInitializer : MonoBehaviour {
 		res.Apply();
 		// save the image into Android gallery
 		Debug.Log("Permission result: " + NativeGallery.SaveImageToGallery(res, "GlitterColoring", "My img _" +DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss")+".png", null));
+		Destroy(res);
 		Toast.current.Show("Saved To Phone", 1.5f);
 	}
 }

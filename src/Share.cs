@@ -24,11 +24,10 @@ public class Share : MonoBehaviour
         }
         Debug.Log("try");
         DestPath = Path.Combine(Application.persistentDataPath, "ScreenShoot.png");
-        // On Android, CaptureScreenshot takes a file name relative to persistentDataPath, so
-        // DestPath names the same file.
+        // Without a texture the screen is captured at once and written to DestPath.
         if (texture == null)
         {
-            ScreenCapture.CaptureScreenshot("ScreenShoot.png");
+            File.WriteAllBytes(DestPath, ScreenCapture.CaptureScreenshotAsTexture().EncodeToPNG());
         }
         else
         {

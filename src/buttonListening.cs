@@ -13,6 +13,7 @@ public class buttonListening : MonoBehaviour
     GameObject LOADING;
 
     CustomAds custom_ads;
+    Coroutine clearing;
 
     void Start()
     {
@@ -94,14 +95,14 @@ public class buttonListening : MonoBehaviour
             Ads_Script.current.ShowRewardedVideoAd();
             GameObject.FindGameObjectWithTag("MessageBox").GetComponent<Image>().enabled = false;
             GameObject.FindGameObjectWithTag("MessageBox").transform.GetChild(0).GetComponent<Text>().enabled = false;
-            StopCoroutine(Clear());
+            if (clearing != null) StopCoroutine(clearing);
         }
         else
         {
-            StopCoroutine(Clear());
+            if (clearing != null) StopCoroutine(clearing);
             GameObject.FindGameObjectWithTag("MessageBox").GetComponent<Image>().enabled = true;
             GameObject.FindGameObjectWithTag("MessageBox").transform.GetChild(0).GetComponent<Text>().enabled = true;
-            StartCoroutine(Clear());
+            clearing = StartCoroutine(Clear());
         }
     }
 

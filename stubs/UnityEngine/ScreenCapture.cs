@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): ScreenCapture. There is no renderer, so the shot is a white PNG of
+// Stand-in for the Unity engine (UnityEngine): ScreenCapture. There is no renderer, so the shot is a white picture of
 // the screen's size.
 using System;
 using System.Collections.Generic;
@@ -17,16 +17,19 @@ namespace UnityEngine
             pending.Add(Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename));
         }
 
+        public static Texture2D CaptureScreenshotAsTexture()
+        {
+            var shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+            var white = new Color32[Screen.width * Screen.height];
+            Array.Fill(white, new Color32(255, 255, 255, 255));
+            shot.SetPixels32(white);
+            return shot;
+        }
+
         internal static void WritePending()
         {
             foreach (string path in pending)
-            {
-                var shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-                var white = new Color32[Screen.width * Screen.height];
-                Array.Fill(white, new Color32(255, 255, 255, 255));
-                shot.SetPixels32(white);
-                File.WriteAllBytes(path, shot.EncodeToPNG());
-            }
+                File.WriteAllBytes(path, CaptureScreenshotAsTexture().EncodeToPNG());
             pending.Clear();
         }
     }

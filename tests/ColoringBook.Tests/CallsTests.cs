@@ -89,11 +89,14 @@ public class CallsTests
     {
         Game.Start();
         Host.Intents.Clear();
+        string capture = Path.Combine(Application.persistentDataPath, "screentoshare.png");
+        File.WriteAllBytes(capture, Tex(4, 3, Color.red).EncodeToPNG());
         MostUsedMethod.Instance.shareMethod();
-        // The capture is written at the end of the frame, so the first share carries the text only.
-        Assert.Equal("Intent { act=android.intent.action.SEND typ=image/jpeg extras={android.intent.extra.TEXT=This Game is Awsome Play it.\\n"
-            + "https://play.google.com/store/apps/details?id=com.example.coloringbook, android.intent.extra.SUBJECT=SUBJECT} }", Host.Intents.Single());
-        Host.RunFrames(1);
+        // The capture is written at the end of the frame: the share waits for it, not for the older file.
+        Assert.Empty(Host.Intents);
+        Host.RunFrames(2);
+        Assert.Matches("^Intent \\{ act=android.intent.action.SEND typ=image/png extras=\\{android.intent.extra.STREAM=file://.*png, android.intent.extra.TEXT=This Game is Awsome Play it.\\\\n"
+            + "https://play.google.com/store/apps/details\\?id=com.example.coloringbook, android.intent.extra.SUBJECT=SUBJECT} }$", Host.Intents.Single());
         MostUsedMethod.Instance.isAmazon = true;
         MostUsedMethod.Instance.shareMethod("", "Look", false);
         string intent = Host.Intents.Last();
@@ -120,16 +123,16 @@ public class CallsTests
     }
 
     [Fact]
-    public void ShareWithoutTextureStartsNoIntentUntilTheCaptureIsWritten()
+    public void ShareWithoutTextureSharesTheScreenCapturedAtOnce()
     {
         Game.Start();
         Host.Intents.Clear();
+        Share.ShareImageToSocialMedia(Tex(4, 3, Color.red), "u", "m");
         Share.ShareImageToSocialMedia(null, "u", "m");
-        Assert.True(Game.Printed("Sharing failed: image file not found."));
-        Assert.Empty(Host.Intents);
-        Host.RunFrames(1);
-        Share.ShareImageToSocialMedia(null, "u", "m");
-        Assert.Contains("android.intent.extra.TEXT=m\\nu\\n", Host.Intents.Single());
+        Assert.Contains("android.intent.extra.TEXT=m\\nu\\n", Host.Intents.Last());
+        var back = new Texture2D(2, 2);
+        back.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "ScreenShoot.png")));
+        Assert.Equal((1080, Color.white), (back.width, back.GetPixel(2, 1)));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 // Paint by number (PaintScene, default composition): the sample picture's 5 numbers hold 3, 2, 2, 2, 3 labels.
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -151,20 +152,28 @@ public class PaintByNumberTests
     [Fact]
     public void CustomColourRecoloursTheNumberAndDefaultBringsItBack()
     {
-        Open();
-        Choose(0);
-        Game.Run(Tap(168, 168), "frames 5", "click Canvas/ColorsPanel/Content/0", "click Canvas/ColorSelectionPanel/ColorPicker/Pick0");
-        Assert.Equal(new Color(0.95f, 0.5f, 0.1f), Game.Find<Image>("Canvas/ColorSelectionPanel/NewColor").color);
-        Game.Run("click Canvas/ColorSelectionPanel/Apply", "frames 3");
-        Assert.Equal("0.95,0.5,0.1", PlayerPrefs.GetString("CustomColor,7,0"));
-        Assert.Equal(new Color32(242, 128, 26, 255), Pixel(168, 168));
-        Game.Run("click Canvas/ColorsPanel/Content/0", "click Canvas/ColorSelectionPanel/ColorPicker/Pick4", "click Canvas/ColorSelectionPanel/Apply", "frames 3");
-        Assert.Equal("0.5,0.5,0.48", PlayerPrefs.GetString("CustomColor,7,0"));
-        Game.Run("click Canvas/ColorsPanel/Content/0");
-        Assert.Equal(new Color(0.5f, 0.5f, 0.48f), Game.Find<uCPf.ColorPicker>("Canvas/ColorSelectionPanel/ColorPicker").color);
-        Game.Run("click Canvas/ColorSelectionPanel/Default", "frames 3");
-        Assert.Equal("", PlayerPrefs.GetString("CustomColor,7,0", "x"));
-        Assert.Equal(new Color32(232, 66, 54, 255), Pixel(168, 168));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a decimal comma changes nothing
+        try
+        {
+            Open();
+            Choose(0);
+            Game.Run(Tap(168, 168), "frames 5", "click Canvas/ColorsPanel/Content/0", "click Canvas/ColorSelectionPanel/ColorPicker/Pick0");
+            Assert.Equal(new Color(0.95f, 0.5f, 0.1f), Game.Find<Image>("Canvas/ColorSelectionPanel/NewColor").color);
+            Game.Run("click Canvas/ColorSelectionPanel/Apply", "frames 3");
+            Assert.Equal("0.95,0.5,0.1", PlayerPrefs.GetString("CustomColor,7,0"));
+            Assert.Equal(new Color32(242, 128, 26, 255), Pixel(168, 168));
+            Game.Run("click Canvas/ColorsPanel/Content/0", "click Canvas/ColorSelectionPanel/ColorPicker/Pick4", "click Canvas/ColorSelectionPanel/Apply", "frames 3");
+            Assert.Equal("0.5,0.5,0.48", PlayerPrefs.GetString("CustomColor,7,0"));
+            Game.Run("click Canvas/ColorsPanel/Content/0");
+            Assert.Equal(new Color(0.5f, 0.5f, 0.48f), Game.Find<uCPf.ColorPicker>("Canvas/ColorSelectionPanel/ColorPicker").color);
+            Game.Run("click Canvas/ColorSelectionPanel/Default", "frames 3");
+            Assert.Equal("", PlayerPrefs.GetString("CustomColor,7,0", "x"));
+            Assert.Equal(new Color32(232, 66, 54, 255), Pixel(168, 168));
+            Game.Run("click Canvas/ColorsPanel/Content/0", "click Canvas/ColorSelectionPanel/ColorPicker/Pick4", "click Canvas/ColorSelectionPanel/Apply", "scene PaintScene");
+            Assert.Equal(new Color(0.5f, 0.5f, 0.48f), Button(0).GetComponent<Image>().color); // reopened, the number keeps its colour
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -251,5 +260,12 @@ public class PaintByNumberTests
         Game.Run("click Canvas/Header/ResetZoom", "click Canvas/Header/Brush");
         Assert.False(Game.Find<Button>("Canvas/Header/ResetZoom").interactable);
         Assert.False(GlobalValues.BrushIsSelected);
+        // A drawing placed off the origin in the scene goes back to its own place.
+        UnityEngine.SceneManagement.SceneManager.LoadScene("PaintScene");
+        Host.RunFrames(1);
+        Game.Find("Drawing").transform.position = new Vector3(100, 50, 0);
+        Game.Run("frames 5", "pinch 600", "frames 20", "click Canvas/Header/DefaultPosition", "frames 5");
+        Assert.Equal(new Vector3(100, 50, 0), Game.Find("Drawing").transform.position);
+        Assert.False(DefaultPos.interactable);
     }
 }

@@ -210,7 +210,7 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             cell.transform.GetChild(1).GetChild(0).gameObject.GetComponent<RawImage>().texture = Resources.Load("Promotion/" + adIndex + "Ad", typeof(Texture2D)) as Texture2D;
             cell.transform.GetChild(1).GetChild(0).GetChild(0).gameObject.SetActive(false);
             cell.transform.GetChild(1).GetChild(0).gameObject.tag = "Ad";
-            cell.Image1.GetComponent<Button>().onClick.RemoveAllListeners();
+            cell.Image2.GetComponent<Button>().onClick.RemoveAllListeners();
         }
 
     }
