@@ -238,8 +238,8 @@ public class PaintSceneUIScript : AdsCalling
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + DefaultShareText +"\n" + Link);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-            // The later setType replaces text/plain, so the intent goes out as image/jpeg.
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            // The later setType replaces text/plain, so the intent goes out as image/png, the file's type.
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             //get the current activity
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -93,6 +93,14 @@ public class FreePaintTests
         Game.Run("drag 200 1230 880 1230");
         Color c = Px(64, 96);
         Assert.True(c.b > c.r && c.b > c.g, "texture brush not tinted blue: " + c);
+        // A brush taller than it is wide is read row by row at its own width.
+        var tall = new Texture2D(8, 16);
+        var white = new Color[8 * 16];
+        System.Array.Fill(white, Color.white);
+        tall.SetPixels(white);
+        GlobalValues.brushSelectedTexture = tall;
+        Game.Run("click Canvas/Header/Erase", "click Canvas/EraseDialog/Yes", "drag 540 700 540 1230");
+        Assert.False(White(Px(64, 80)));
         Game.Run("click Canvas/Footer/Eraser", "drag 200 1230 880 1230");
         Assert.Equal(-1, GlobalValues.BrushNo);
         Assert.True(White(Px(64, 96)));
@@ -188,7 +196,7 @@ public class FreePaintTests
         Assert.Equal("Gallery", Application.loadedLevelName);
 
         Game.Run("frames 5", "click Canvas/List/Child0", "frames 2", "click Canvas/Header/SaveMenu", "click Canvas/SavePanel/Share");
-        Assert.Contains(Host.Intents, i => i.Contains("typ=image/jpeg") && i.Contains(".png"));
+        Assert.Contains(Host.Intents, i => i.Contains("typ=image/png") && i.Contains(".png"));
         Assert.Equal("Gallery", Application.loadedLevelName);
 
         // Back key: the brush panel closes, then the save panel, then the scene goes back (with an interstitial).
