@@ -1,4 +1,4 @@
-// Public calls of the game that no scene starts (issue 9): SqliteManager, LitJson, sharing and the picture helpers.
+// Public calls of the game that no scene starts: SqliteManager, LitJson, sharing and the picture helpers.
 using System;
 using System.Collections.Generic;
 using System.IO;

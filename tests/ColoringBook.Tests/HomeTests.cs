@@ -1,4 +1,4 @@
-// The home screen's jobs (issue 5), run through the start's builders and commands.
+// The home screen, run through the start's builders and commands.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,7 +11,7 @@ public class HomeTests
 
     static Vector2 Pos(string path) { return Game.Find<RectTransform>(path).anchoredPosition; }
 
-    // Job 1: the fade clears, the intro starts after 0.5 s, Play sends it back and brings in the menu.
+    // The fade clears, the intro starts after 0.5 s, Play sends it back and brings in the menu.
     [Fact]
     public void OpeningFadesInTheIntroAndPlayBringsTheMenu()
     {
@@ -75,7 +75,6 @@ public class HomeTests
         Assert.Equal(rate, Game.Find<Text>("Canvas/Menu/RateButton/Rate").text);
     }
 
-    // Job 2.
     [Fact]
     public void SoundToggleFlipsVolumeBetweenHalfAndZero()
     {
@@ -96,7 +95,7 @@ public class HomeTests
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("Volume"));
     }
 
-    // Job 3: each way to the gallery.
+    // Each way to the gallery.
     [Theory]
     [InlineData("Canvas/Menu/GalleryButton")]
     [InlineData("Canvas/HomeGrid/AllPictures")]
@@ -124,7 +123,7 @@ public class HomeTests
         Assert.False(Game.Find<Button>("Canvas/Menu/GalleryButton").interactable);
     }
 
-    // Job 4: the URL that reaches the phone.
+    // The URL that reaches the phone.
     [Fact]
     public void OutLinksOpenTheirUrls()
     {
@@ -159,7 +158,7 @@ public class HomeTests
         Assert.False(Game.Find("Canvas/RatePanel").activeSelf);
     }
 
-    // Job 5: the grid, its locks and promotions, the saved thumbnail with its badge, and Reset.
+    // The grid, its locks and promotions, the saved thumbnail with its badge, and Reset.
     [Fact]
     public void HomeGridShowsTilesPromotionsLocksAndSavedThumbnails()
     {
@@ -203,7 +202,7 @@ public class HomeTests
         Assert.True(Game.Printed("SCENE PaintScene"));
     }
 
-    // Job 6: the back key quits.
+    // The back key quits.
     [Theory]
     [InlineData(false, "HomeScene")]
     [InlineData(false, "Gallery")]   // PrefabReference
