@@ -48,8 +48,8 @@ public class BrushProperties {
         }
     }
 
-    public void SetBrushHardnes( float witdh ){
-        brushHardness = witdh;
+    public void SetBrushHardnes( float hardness ){
+        brushHardness = hardness;
     }
 
     public void SetBrushColor( Color color ){

@@ -9,24 +9,23 @@ public class PixelPaintBrush {
     /// </summary>
     public static Texture2D PaintGlow( Vector2 from, Vector2 to, float rad, Color GlowColor, Color CenterColor, float hardness, Texture2D tex ){
 
-        // The "x" names hold the row (y) range and the "z" names the column range. Clamping keeps
-        // GetPixels inside the texture. Example: from (5,10), to (40,12), rad 6 gives rows 4..18
-        // and columns 0..46.
-        float minx = Mathf.Clamp( Mathf.Min( from.y, to.y ) - rad, 0, tex.height );
-        float minz = Mathf.Clamp( Mathf.Min( from.x, to.x ) - rad, 0, tex.width );
-        float maxx = Mathf.Clamp( Mathf.Max( from.y, to.y ) + rad, 0, tex.height );
-        float maxz = Mathf.Clamp( Mathf.Max( from.x, to.x ) + rad, 0, tex.width );
-        float areaWidth =  maxz - minz;
-        float areaHeight = maxx - minx;
+        // Clamping keeps GetPixels inside the texture. Example: from (5,10), to (40,12), rad 6
+        // gives rows 4..18 and columns 0..46.
+        float minY = Mathf.Clamp( Mathf.Min( from.y, to.y ) - rad, 0, tex.height );
+        float minX = Mathf.Clamp( Mathf.Min( from.x, to.x ) - rad, 0, tex.width );
+        float maxY = Mathf.Clamp( Mathf.Max( from.y, to.y ) + rad, 0, tex.height );
+        float maxX = Mathf.Clamp( Mathf.Max( from.x, to.x ) + rad, 0, tex.width );
+        float areaWidth =  maxX - minX;
+        float areaHeight = maxY - minY;
         // Squared distances avoid a square root per pixel. The extra pixel of margin lets edge
         // pixels still receive falloff.
         float sqrRadPlus = (rad + 1) * (rad + 1);
         // The float bounds are truncated to ints here and again in SetPixels, so the read and
         // write regions match.
-        Color[] pixels = tex.GetPixels( (int)minz, (int)minx, (int)areaWidth, (int)areaHeight, 0 );
+        Color[] pixels = tex.GetPixels( (int)minX, (int)minY, (int)areaWidth, (int)areaHeight, 0 );
         
         //pixel offset in world space
-        Vector2 offset = new Vector2(minz, minx);
+        Vector2 offset = new Vector2(minX, minY);
         // Pixels are row-major, so the index is y * areaWidth + x.
         for (int y = 0; y < (int)areaHeight; ++y) {
             for (int x = 0; x < (int)areaWidth; ++x) {
@@ -67,17 +66,17 @@ public class PixelPaintBrush {
         // The flag is set on every call, even when the clamped area is empty.
         PaintingScript.paintedcomplete = true;
         //setup area
-        float minx = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
-        float minz = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
-        float maxx = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
-        float maxz = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
-        float areaWidth =  maxz - minz;
-        float areaHeight = maxx - minx;
+        float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+        float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+        float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+        float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
+        float areaWidth =  maxX - minX;
+        float areaHeight = maxY - minY;
         float sqrRadPlus = (rad + 1) * (rad + 1);
-        Color[] pixels = tex.GetPixels((int)minz, (int)minx, (int)areaWidth, (int)areaHeight, 0);
+        Color[] pixels = tex.GetPixels((int)minX, (int)minY, (int)areaWidth, (int)areaHeight, 0);
         
         //pixel offset in world space
-        Vector2 offset = new Vector2(minz, minx);
+        Vector2 offset = new Vector2(minX, minY);
         for (int y = 0; y < (int)areaHeight; ++y) {
             for (int x = 0; x < (int)areaWidth; ++x) {
                 //position of the current pixel in the selected area

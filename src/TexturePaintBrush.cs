@@ -14,20 +14,20 @@ public class TexturePaintBrush {
         rad = brush.width/2;
 
         //setup area
-        float minx = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
-        float minz = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
-        float maxx = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
-        float maxz = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
+        float minY = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+        float minX = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+        float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+        float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
 
         // The area never exceeds the brush size, so at most one brush-sized block from the box's
         // lower-left corner is painted.
-        float areaWidth =  Mathf.Clamp( maxz - minz, 0, brush.width );
-        float areaHeight = Mathf.Clamp( maxx - minx, 0, brush.height );
+        float areaWidth =  Mathf.Clamp( maxX - minX, 0, brush.width );
+        float areaHeight = Mathf.Clamp( maxY - minY, 0, brush.height );
         float sqrRadPlus = (rad + 1) * (rad + 1);
-        Color[] pixels = tex.GetPixels((int)minz, (int)minx, (int)areaWidth, (int)areaHeight, 0);
+        Color[] pixels = tex.GetPixels((int)minX, (int)minY, (int)areaWidth, (int)areaHeight, 0);
         
         //pixel offset in world space
-        Vector2 offset = new Vector2(minz, minx);
+        Vector2 offset = new Vector2(minX, minY);
         Color[] brushPixels = brush.GetPixels();
         for( int i = 0 ; i < brushPixels.Length ; i++){
             float red = 0, green = 0, blue = 0;
