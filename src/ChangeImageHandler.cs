@@ -21,23 +21,23 @@ public class ChangeImageHandler : MonoBehaviour
         }
         else
         {
-            GetComponent<RawImage>().texture = (Resources.Load("SmallImages/" + transform.parent.name, typeof(Texture2D)) as Texture2D);
+            GetComponent<RawImage>().texture = Resources.Load("SmallImages/" + transform.parent.name, typeof(Texture2D)) as Texture2D;
         }
     }
-    public void PassingValues(int a)
+    public void PassingValues(int index)
     {
         // Does nothing when no object tagged Loading is in the scene.
         if (GameObject.FindGameObjectWithTag("Loading") != null)
-            GameObject.FindGameObjectWithTag("Loading").GetComponent<LoadingDecision>().valueSettings(a, transform.parent.parent.name);
+            GameObject.FindGameObjectWithTag("Loading").GetComponent<LoadingDecision>().valueSettings(index, transform.parent.parent.name);
     }
-    public void ResetTheFilledImage(int a)
+    public void ResetTheFilledImage(int index)
     {
         // Nothing is cleared unless the saved full image exists at the root of persistentDataPath.
-        if (File.Exists((Path.Combine(Application.persistentDataPath, "ImageName=" + a)))) //if we saved the image in our phone we need to reset that too not just the TOC
+        if (File.Exists(Path.Combine(Application.persistentDataPath, "ImageName=" + index))) //if we saved the image in our phone we need to reset that too not just the TOC
         {
-            File.Delete((Path.Combine(Application.persistentDataPath, "ImageName=" + a))); // so we delete the saved file
+            File.Delete(Path.Combine(Application.persistentDataPath, "ImageName=" + index)); // so we delete the saved file
             PlayerPrefs.SetString("Image" + transform.parent.name + "IsCompleted?=", string.Empty);
-            SettingPlayerPrefs((Resources.Load("PrefabsData/" + a, typeof(GameObject)) as GameObject).transform);
+            SettingPlayerPrefs((Resources.Load("PrefabsData/" + index, typeof(GameObject)) as GameObject).transform);
         }
     }
     /// <summary>
@@ -50,11 +50,11 @@ public class ChangeImageHandler : MonoBehaviour
         {
             for (int g = 0; g < Image.GetChild(i).childCount; g++)
             {
-                if (Image.GetChild(i).GetChild(g) == (null))
+                if (Image.GetChild(i).GetChild(g) == null)
                 {
                     break;
                 }
-                PlayerPrefs.SetString(GlobalValues.LoadedSpriteName + "," + (Image.GetChild(i).gameObject).name + "," + (Image.GetChild(i).GetChild(g).gameObject).name, string.Empty);
+                PlayerPrefs.SetString(GlobalValues.LoadedSpriteName + "," + Image.GetChild(i).gameObject.name + "," + Image.GetChild(i).GetChild(g).gameObject.name, string.Empty);
             }
         }
     }

@@ -12,11 +12,11 @@ public class ChildIndexController : MonoBehaviour
         for (int i = 0; i < ParentReference.transform.childCount; i++)
         {
             //Basically creating an indexer
-            GameObject gg = Instantiate(Reference, transform, false);
-            gg.transform.SetParent(transform, false); //just to make it certain on how it should be set
-            (gg.transform.GetChild(0)).GetComponent<Text>().text = gg.transform.GetSiblingIndex().ToString();
-            gg.GetComponent<Image>().color = ParentReference.transform.GetChild(i).GetComponent<myColor>().ThisColor;
-            gg.GetComponent<Button>().onClick.AddListener(ParentReference.transform.GetChild(i).GetComponent<myColor>().Set_On);
+            GameObject indexButton = Instantiate(Reference, transform, false);
+            indexButton.transform.SetParent(transform, false); //just to make it certain on how it should be set
+            indexButton.transform.GetChild(0).GetComponent<Text>().text = indexButton.transform.GetSiblingIndex().ToString();
+            indexButton.GetComponent<Image>().color = ParentReference.transform.GetChild(i).GetComponent<myColor>().ThisColor;
+            indexButton.GetComponent<Button>().onClick.AddListener(ParentReference.transform.GetChild(i).GetComponent<myColor>().Set_On);
         }
     }
     public void OnFooterButtonClick()

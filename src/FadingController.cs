@@ -29,10 +29,9 @@ public class FadingController : AdsCalling {
     bool nextIsClicked;
 
     /// <summary>
-    /// Fade progress reused as the panel alpha, going from 0 to 1 on fade in and from 1 to 0 on
-    /// fade out.
+    /// The panel's alpha, going from 0 to 1 on fade in and from 1 to 0 on fade out.
     /// </summary>
-    float temp;
+    float fadeAlpha;
 
     /// <summary>
     /// Static, so it lasts across scene loads: the intro plays on the first scene of a run, and
@@ -60,10 +59,10 @@ public class FadingController : AdsCalling {
         {
             // One second per fade at any frame rate; alpha may overshoot 1 or go below 0 on the
             // last frame.
-            temp += Time.deltaTime;
-            FadingPanel.GetComponent<Image>().color = new Color(FadingPanel.GetComponent<Image>().color.r, FadingPanel.GetComponent<Image>().color.g, FadingPanel.GetComponent<Image>().color.b, temp);
+            fadeAlpha += Time.deltaTime;
+            FadingPanel.GetComponent<Image>().color = new Color(FadingPanel.GetComponent<Image>().color.r, FadingPanel.GetComponent<Image>().color.g, FadingPanel.GetComponent<Image>().color.b, fadeAlpha);
 
-            if (temp >= 1)
+            if (fadeAlpha >= 1)
             {
                 FadeIn = false;
                 if (CalledFunction != string.Empty)
@@ -73,10 +72,10 @@ public class FadingController : AdsCalling {
         }
         if (FadeOut)
         {
-            temp -= Time.deltaTime;
-            FadingPanel.GetComponent<Image>().color = new Color(FadingPanel.GetComponent<Image>().color.r, FadingPanel.GetComponent<Image>().color.g, FadingPanel.GetComponent<Image>().color.b, temp);
+            fadeAlpha -= Time.deltaTime;
+            FadingPanel.GetComponent<Image>().color = new Color(FadingPanel.GetComponent<Image>().color.r, FadingPanel.GetComponent<Image>().color.g, FadingPanel.GetComponent<Image>().color.b, fadeAlpha);
 
-            if (temp <= 0)
+            if (fadeAlpha <= 0)
             {
                 FadeOut = false;
                 if (CalledFunction != string.Empty)
@@ -99,14 +98,14 @@ public class FadingController : AdsCalling {
 
         // The panel is turned on first so the rising alpha covers the screen.
         FadingPanel.SetActive(true);
-        temp = 0;
+        fadeAlpha = 0;
         FadeIn = true;
     }
 
     public void Fade_Out()
     {
         FadingPanel.SetActive(true);
-        temp = 1;
+        fadeAlpha = 1;
         FadeOut = true;
         // Each fade out clears the selected brush, so a new scene starts with none.
         GlobalValues.BrushIsSelected = false;
@@ -175,15 +174,15 @@ public class FadingController : AdsCalling {
         Application.LoadLevel("HomeScene"); 
     }
 
-    public void OnCalledFunctionSet(string abc)
+    public void OnCalledFunctionSet(string functionName)
     {
-        CalledFunction = abc;
+        CalledFunction = functionName;
     }
 
-    public void SettingLoadedSpriteName(int a)
+    public void SettingLoadedSpriteName(int tileNumber)
     {
         // Tile numbers become names like "12", matching the PrefabsData resource names.
-        GlobalValues.LoadedSpriteName = a.ToString();
+        GlobalValues.LoadedSpriteName = tileNumber.ToString();
     }
 
     public void Sharing(Texture2D tex)

@@ -107,14 +107,14 @@ public class ImageMergers : MonoBehaviour
         {
             var Bytes = File.ReadAllBytes(Path.Combine(Application.persistentDataPath,
                 "ImageName=" + GlobalValues.LoadedSpriteName));
-            var tex1 = new Texture2D(1000, 1000, TextureFormat.ARGB32, false);
-            tex1.LoadImage(Bytes);
+            var savedTexture = new Texture2D(1000, 1000, TextureFormat.ARGB32, false);
+            savedTexture.LoadImage(Bytes);
 
-            shareTest.ShareScreenshotWithText(tex1);
+            shareTest.ShareScreenshotWithText(savedTexture);
             share = false;
             // Starts the wait again with the flag cleared, so every later ShareEnable shares once
             // more.
-            StartCoroutine(ShareCompletedImage(tex1));
+            StartCoroutine(ShareCompletedImage(savedTexture));
         }
     }
 

@@ -69,10 +69,9 @@ public class LoadingContent : MonoBehaviour
 				script.tex[i] = SpriteLoad;
 			}
 
-			float value1 = i;
 			// Progress assumes 210 pictures; with another tex length the bar never fills or
 			// overshoots. Example: i = 105 gives 0.5.
-			loadingImage.fillAmount = value1/210;
+			loadingImage.fillAmount = i/210f;
 			// Waits one frame per picture so the progress bar can redraw.
 			yield return new WaitForEndOfFrame ();
 		}

@@ -4,16 +4,16 @@ using System.IO;
 /// Asks whether to resume or reset a coloured picture, and shares the saved picture.
 /// </summary>
 public class LoadingDecision : MonoBehaviour {
-	int a;
+	int imageIndex;
 	public Texture2D ShareImage;
 	public Test shareTest;
 	/// <summary>
 	/// The name argument is not stored; only the index is kept for the reset.
 	/// </summary>
-	public void valueSettings(int _a,string _name)
+	public void valueSettings(int _index,string _name)
 	{
 		
-		a = _a;
+		imageIndex = _index;
 	}
 	public void OnYes()
 	{
@@ -44,10 +44,10 @@ public class LoadingDecision : MonoBehaviour {
 	/// </summary>
 	public void ResetTheFilledImage()
 	{
-		if (File.Exists (Path.Combine (Application.persistentDataPath, "ImageName=" + (a.ToString ())))) {
-			File.Delete (Path.Combine (Application.persistentDataPath, "ImageName=" + a.ToString ()));
+		if (File.Exists (Path.Combine (Application.persistentDataPath, "ImageName=" + imageIndex.ToString ()))) {
+			File.Delete (Path.Combine (Application.persistentDataPath, "ImageName=" + imageIndex.ToString ()));
 			PlayerPrefs.SetString ("Image" + this.name + "IsCompleted?=", string.Empty);
-			var item = Resources.Load("PrefabsData/" + a.ToString (), typeof(GameObject)) as GameObject;
+			var item = Resources.Load("PrefabsData/" + imageIndex.ToString (), typeof(GameObject)) as GameObject;
 			// Throws if no prefab exists under this index in PrefabsData.
 			SettingPlayerPrefs(item.transform);
 		}

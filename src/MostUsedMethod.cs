@@ -183,18 +183,18 @@ public class MostUsedMethod : MonoBehaviour {
 	/// bridge.
 	/// </summary>
 	public static bool checkPackageAppIsPresent(string package){
-		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject UA = up.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject packageManager =  UA.Call<AndroidJavaObject>("getPackageManager"); 
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject packageManager =  currentActivity.Call<AndroidJavaObject>("getPackageManager"); 
 		AndroidJavaObject appList =  packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
 		int size = appList.Call<int>("size");
 		for(int i=0;i<size;i++){
 			AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get",i);
-			string package2 = appInfo.Get<string>("packageName");
+			string installedPackage = appInfo.Get<string>("packageName");
 			appInfo.Dispose();
 
 			// Exact, case-sensitive match on the package name.
-			if(package2.CompareTo(package) == 0)
+			if(installedPackage.CompareTo(package) == 0)
 				return true;
 		}
 		return false;

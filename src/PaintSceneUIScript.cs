@@ -32,7 +32,7 @@ public class PaintSceneUIScript : AdsCalling
     public SpriteRenderer PaintTextureSprite;
     private Texture2D texture;
     public Image[] brush_Size_Images;
-    public static int cunt = 0;
+    public static int count = 0;
     public Image[] BrushImages;
     public DesolveSpriteTest desolvesprite;
     public Image ShareImagePanelImage;

@@ -65,16 +65,16 @@ public class PaintingScript : MonoBehaviour
         if (www.text != null && !www.text.Equals(string.Empty))
         {
 
-            Sprite tempSprite2 = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(1, 1));
+            Sprite loadedSprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(1, 1));
 
-            Color[] pixels = tempSprite2.texture.GetPixels();
+            Color[] pixels = loadedSprite.texture.GetPixels();
             for (int j = 0; j < pixels.Length; j++)
             {
                 pixels[j] = Color.white;
             }
-            tempSprite2.texture.SetPixels(pixels);
-            tempSprite2.texture.Apply();
-            texture.SetPixels32(tempSprite2.texture.GetPixels32());
+            loadedSprite.texture.SetPixels(pixels);
+            loadedSprite.texture.Apply();
+            texture.SetPixels32(loadedSprite.texture.GetPixels32());
             texture.Apply();
         }
         else
@@ -171,11 +171,11 @@ public class PaintingScript : MonoBehaviour
         Drawing.monobehaviour = this;
         // The paint texture matches the outline sprite pixel for pixel so fill and brush positions
         // line up with the border.
-        Texture2D tempText = new Texture2D(borderImage.sprite.texture.width, borderImage.sprite.texture.height, TextureFormat.ARGB32, false);
+        Texture2D paintTexture = new Texture2D(borderImage.sprite.texture.width, borderImage.sprite.texture.height, TextureFormat.ARGB32, false);
 
         // Pivot 0.5,0.5 and 100 pixels per unit; FullRect keeps the whole rectangle rendered,
         // transparent pixels included.
-        ImageSprite = Sprite.Create(tempText, new Rect(0.0f, 0.0f, borderImage.sprite.texture.width, borderImage.sprite.texture.height), Vector2.one * .5f, 100.0f, 0, SpriteMeshType.FullRect);
+        ImageSprite = Sprite.Create(paintTexture, new Rect(0.0f, 0.0f, borderImage.sprite.texture.width, borderImage.sprite.texture.height), Vector2.one * .5f, 100.0f, 0, SpriteMeshType.FullRect);
         spriteRenderer.sprite = ImageSprite;
         texture = spriteRenderer.sprite.texture;
         if (sharePanelSpriteRendrer)
@@ -290,8 +290,8 @@ public class PaintingScript : MonoBehaviour
             }
             if(positionsList.Count >0)
             {
-                Vector2 previousObjlict = positionsList[positionsList.Count - 1];
-                float distance = Vector3.Distance(pos, previousObjlict);
+                Vector2 previousPos = positionsList[positionsList.Count - 1];
+                float distance = Vector3.Distance(pos, previousPos);
                 // For brushes 5 and 6, points 10 px apart are added to fill the gap. Example: a 35
                 // px jump gives ceil(3.5) = 4 steps, so 3 points added, spaced 8.75 px.
                 if (distance > 10f)
@@ -300,10 +300,10 @@ public class PaintingScript : MonoBehaviour
                         GlobalValues.BrushNo == 6)
                     {
                         distance = Mathf.CeilToInt(distance / 10f);
-                        Vector2 point = (pos - previousObjlict) / distance;
+                        Vector2 point = (pos - previousPos) / distance;
                         for (int i = 1; i < distance; i++)
                         {
-                            Vector2 newPos = (point * i) + previousObjlict;
+                            Vector2 newPos = (point * i) + previousPos;
                             positionsList.Add(newPos);
                         }
                     }

@@ -49,43 +49,43 @@ public class PointInitializer : MonoBehaviour {
 		Instantiate(ToastPrefab);
 		hintCount.text = PlayerPrefs.GetInt("Hints",5)+"";
 		BackToGallery = true;
-		GameObject res = Instantiate(ReferencePrefabGameObject, this.transform.position, Quaternion.identity,transform);
+		GameObject labels = Instantiate(ReferencePrefabGameObject, this.transform.position, Quaternion.identity,transform);
 		// Moving the instance to sibling 0 makes it the child that every GetChild(0) in this class
 		// reaches.
-		res.transform.SetSiblingIndex(0);
+		labels.transform.SetSiblingIndex(0);
 		for (int j = 0; j < ReferencePrefabGameObject.transform.childCount; j++) {
-			GameObject s = Instantiate(ReferencePrefabImage);
-			s.transform.SetParent(Content);
-			s.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			Color colalt=ReferencePrefabGameObject.transform.GetChild(j).GetComponent<myColor>().ThisColor;
+			GameObject colorButton = Instantiate(ReferencePrefabImage);
+			colorButton.transform.SetParent(Content);
+			colorButton.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+			Color referenceColor=ReferencePrefabGameObject.transform.GetChild(j).GetComponent<myColor>().ThisColor;
 			// Weighted luminance with weights 0.299, 0.587 and 0.114 picks the label colour.
 			// Yellow (1,1,0) gives 0.886 and gets black; blue (0,0,1) gives 0.114 and gets white.
-			if(( colalt.r *299f + colalt.g *587f + colalt.b *114f)/1000f >0.5)
+			if(( referenceColor.r *299f + referenceColor.g *587f + referenceColor.b *114f)/1000f >0.5)
 				{
-				s.transform.GetChild(0).GetComponent<Text>().color=Color.black;
+				colorButton.transform.GetChild(0).GetComponent<Text>().color=Color.black;
 				}else
 				{
-				s.transform.GetChild(0).GetComponent<Text>().color=Color.white;
+				colorButton.transform.GetChild(0).GetComponent<Text>().color=Color.white;
 
 				}
-				s.transform.GetChild(0).GetComponent<Text>().text = j + "";
+				colorButton.transform.GetChild(0).GetComponent<Text>().text = j + "";
 			// The key is "CustomColor,<sprite>,<index>" and the value is "r,g,b" as written by
 			// ApplyCustomColor. An empty string means no custom colour, so the reference colour is
 			// used.
-			string val=PlayerPrefs.GetString("CustomColor," + GlobalValues.LoadedSpriteName + "," + j, string.Empty);
-			if (val != string.Empty)
+			string customColor=PlayerPrefs.GetString("CustomColor," + GlobalValues.LoadedSpriteName + "," + j, string.Empty);
+			if (customColor != string.Empty)
 			{
-				string[] colData = val.Split(new char[] { ',' });
+				string[] colData = customColor.Split(new char[] { ',' });
 				Color col = new Color(float.Parse(colData[0], CultureInfo.InvariantCulture), float.Parse(colData[1], CultureInfo.InvariantCulture), float.Parse(colData[2], CultureInfo.InvariantCulture));
-				s.GetComponent<Image>().color = col;
+				colorButton.GetComponent<Image>().color = col;
 			}
 			else
 			{
-				s.GetComponent<Image>().color = ReferencePrefabGameObject.transform.GetChild(j).GetComponent<myColor>().ThisColor;
+				colorButton.GetComponent<Image>().color = ReferencePrefabGameObject.transform.GetChild(j).GetComponent<myColor>().ThisColor;
 			}
 			// LoadedSpriteName must hold an integer or Convert throws here.
-			s.GetComponent<ButtonListener>().parentIndex = Convert.ToInt32(GlobalValues.LoadedSpriteName);
-			StartCoroutine(UpdateColorChecks(s));
+			colorButton.GetComponent<ButtonListener>().parentIndex = Convert.ToInt32(GlobalValues.LoadedSpriteName);
+			StartCoroutine(UpdateColorChecks(colorButton));
 		}
 		showAllTexts();
 	}

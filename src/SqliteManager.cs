@@ -9,23 +9,23 @@ public class SqliteManager
     /// </summary>
     public List<string> GetSqliteString()
     {
-        List<string> s = new List<string>();
+        List<string> names = new List<string>();
         SqliteDatabase sqlDB = new SqliteDatabase("ColoringBook.sqlite");
         const string query = "SELECT *FROM storedImage";
-        DataTable ss = sqlDB.ExecuteQuery(query);
-        foreach (DataRow dr1 in ss.Rows)
+        DataTable table = sqlDB.ExecuteQuery(query);
+        foreach (DataRow row in table.Rows)
         {
-            s.Add(dr1["Name"].ToString());
+            names.Add(row["Name"].ToString());
         }
 
-        return s;
+        return names;
     }
 
     public void SetSqliteString(string ColumnName)
     {
-        const string q = "SELECT *FROM storedImage";
+        const string query = "SELECT *FROM storedImage";
         SqliteDatabase sqlDB = new SqliteDatabase("ColoringBook.sqlite");
-        DataTable dt = sqlDB.ExecuteQuery(q);
+        DataTable dt = sqlDB.ExecuteQuery(query);
         // The new Index is the current row count, e.g. with 3 rows stored the new row gets Index
         // 3.
         int _id = dt.Rows.Count;

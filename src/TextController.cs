@@ -111,13 +111,13 @@ public class TextController : MonoBehaviour {
         // The region's name carries its active marker count, and other code compares it with "0".
         transform.name = count + "";
         transform.root.GetComponent<PointInitializer>().UpdateColoredAreasCount();
-        ButtonListener[] a = FindObjectsOfType<ButtonListener>();
-        foreach (ButtonListener b in a)
+        ButtonListener[] buttons = FindObjectsOfType<ButtonListener>();
+        foreach (ButtonListener button in buttons)
         {
             // Only buttons at 0.6 scale are checked. Vector3 == is an approximate comparison in
             // Unity.
-            if (b.transform.localScale == new Vector3(0.6f, 0.6f, 0.6f))
-                b.GetComponent<ButtonListener>().CheckColorCompletion();
+            if (button.transform.localScale == new Vector3(0.6f, 0.6f, 0.6f))
+                button.GetComponent<ButtonListener>().CheckColorCompletion();
         }
     }
 
