@@ -35,7 +35,7 @@ public class ContentLoader : MonoBehaviour
             // Waiting a frame per tile spreads instantiation across frames instead of stalling one
             // frame with 88 tiles.
             yield return new WaitForEndOfFrame();
-            GameObject obj = Instantiate(PrefabReference) as GameObject;
+            GameObject obj = Instantiate(PrefabReference);
             obj.name = i.ToString();
             obj.transform.SetParent(transform);
             obj.transform.localScale = Vector3.one;
@@ -59,7 +59,7 @@ public class ContentLoader : MonoBehaviour
         for (int i = 0; i < 20; i++)
         {
             yield return new WaitForEndOfFrame();
-            GameObject obj = Instantiate(AdReference) as GameObject;
+            GameObject obj = Instantiate(AdReference);
             obj.name = "Ad";
             obj.transform.SetParent(transform);
             obj.transform.localScale = Vector3.one;

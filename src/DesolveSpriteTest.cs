@@ -21,31 +21,19 @@ public class DesolveSpriteTest : MonoBehaviour {
          ImageToTillTexture = ImageToFill.sprite.texture;
          borderTexture = Border.sprite.texture;
 
-         int one = 0 , two = 0;
-
         var fillPixels = ImageToTillTexture.GetPixels32();
         var borderPixels = borderTexture.GetPixels32();
-        // This is the same array as fillPixels, not a copy.
-        var c = fillPixels;
 
         for (var i = 0; i < Mathf.Min( fillPixels.Length, borderPixels.Length) ; i++){
             // Where border alpha is at least 100 of 255, the border RGB replaces the fill's. The
             // fill alpha is always kept.
             if (borderPixels[i].a >= 100) {
-                c[i].r = borderPixels[i].r;
-                c[i].g = borderPixels[i].g;
-                c[i].b = borderPixels[i].b;
-                two++;
-            }
-
-            if( borderPixels[i].a < 100){
-                one++;
-                c[i].r = fillPixels[i].r;
-                c[i].g = fillPixels[i].g;
-                c[i].b = fillPixels[i].b;
+                fillPixels[i].r = borderPixels[i].r;
+                fillPixels[i].g = borderPixels[i].g;
+                fillPixels[i].b = borderPixels[i].b;
             }
         }
-        ImageToTillTexture.SetPixels32(c);
+        ImageToTillTexture.SetPixels32(fillPixels);
         ImageToTillTexture.Apply();
     }
 }

@@ -24,7 +24,7 @@ public class HomeScene : MonoBehaviour {
 		if (!bannerAdded) 
 		{
 			bannerAdded = true;
-			GameObject AddBanner = Instantiate (add_Banner_Prefab) as GameObject;
+			GameObject AddBanner = Instantiate (add_Banner_Prefab);
 			AddBanner.gameObject.name = "add_Banner";
 
 			// Kept across scene loads so the single banner stays up after leaving the home screen.

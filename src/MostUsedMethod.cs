@@ -317,14 +317,11 @@ public class MostUsedMethod : MonoBehaviour {
 		{	 
 			try
 			{
-				byte[] bytes = texture.EncodeToPNG();
-
 				// A timestamped name gives each share its own file; two shares in the same second
 				// overwrite one file.
 				string _path = System.IO.Path.Combine (Application.persistentDataPath, DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");
 
 				File.WriteAllBytes (_path,texture.EncodeToPNG());
-				File.WriteAllBytes (_path, bytes);
 				
 				AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 				AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
@@ -334,7 +331,7 @@ public class MostUsedMethod : MonoBehaviour {
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 				intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 				
-				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
+				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message + "\n" + url);
 				
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");	
 				
@@ -350,9 +347,8 @@ public class MostUsedMethod : MonoBehaviour {
 				AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 				AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 				intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-				AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 				intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
+				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message + "\n" + url);
 				
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");	
 				
@@ -369,9 +365,8 @@ public class MostUsedMethod : MonoBehaviour {
 				AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 				AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 				intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-				AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 				intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + message + "\n" + url);
+				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message + "\n" + url);
 				
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");	
 				

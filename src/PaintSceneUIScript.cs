@@ -221,12 +221,10 @@ public class PaintSceneUIScript : AdsCalling
         string DefaultShareText = "This Game is Awsome Play it and show your best art.";
         try
         {
-            byte[] dataToSave = texture.EncodeToPNG();
             string destination = Path.Combine(Application.persistentDataPath,
                         System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 
             File.WriteAllBytes(destination, texture.EncodeToPNG());
-            File.WriteAllBytes(destination, dataToSave);
 
             AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
             AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
@@ -236,7 +234,7 @@ public class PaintSceneUIScript : AdsCalling
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + DefaultShareText +"\n" + Link);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), DefaultShareText +"\n" + Link);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
             // The later setType replaces text/plain, so the intent goes out as image/png, the file's type.
             intentObject.Call<AndroidJavaObject>("setType", "image/png");

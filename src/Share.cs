@@ -31,9 +31,7 @@ public class Share : MonoBehaviour
         }
         else
         {
-            byte[] btScreenshot = texture.EncodeToPNG();
             File.WriteAllBytes(DestPath, texture.EncodeToPNG());
-            File.WriteAllBytes(DestPath, btScreenshot);
         }
 
         AndroidJavaObject file = new AndroidJavaObject("java.io.File", DestPath);

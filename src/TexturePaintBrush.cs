@@ -61,7 +61,7 @@ public class TexturePaintBrush {
                 if (sqrDist > sqrRadPlus) continue;
 
                 //calculate pixel opacity based on square distance from nearest point
-                sqrDist = brushPixels[y * (int)brush.width + x].a;
+                sqrDist = brushPixels[y * brush.width + x].a;
                 if (sqrDist > 0) {
                     Color col_orig = pixels[y * (int)areaWidth + x];
                     // Very dark pixels at or below this threshold on every channel are left
@@ -69,7 +69,7 @@ public class TexturePaintBrush {
                     if ( col_orig.r <= 0.011764706f && col_orig.g <= 0.011764706f && col_orig.b <= 0.011764706f) {
                         pixels[y * (int)areaWidth + x] = pixels[y * (int)areaWidth + x];
                     }else{
-                        pixels[y * (int)areaWidth + x] = Color.Lerp(pixels[y * (int)areaWidth + x], brushPixels[y * (int)brush.width + x], sqrDist);
+                        pixels[y * (int)areaWidth + x] = Color.Lerp(pixels[y * (int)areaWidth + x], brushPixels[y * brush.width + x], sqrDist);
                     }
                 }
             }
