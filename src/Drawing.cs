@@ -44,7 +44,7 @@ public class Drawing
     public static void Eraser(Vector2 from, Vector2 to, float Rad, Texture2D tex)
     {
         // Erasing paints pure white, not the near-white used for line cores.
-        textureTemp = PixelPaintBrush.PaintOutBoundryLine(from, to, Rad, new Color(1, 1, 1, 1), 100, tex, false);
+        textureTemp = PixelPaintBrush.PaintOutBoundryLine(from, to, Rad, Color.white, 100, tex, false);
     }
 
 

@@ -302,7 +302,7 @@ public class PaintSceneUIScript : AdsCalling
             }
             else
             {
-                brush_Size_Images[i].transform.parent.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
+                brush_Size_Images[i].transform.parent.GetComponent<Image>().color = Color.clear;
             }
         }
     }

@@ -65,7 +65,7 @@ public class PaintingScript : MonoBehaviour
         if (www.text != null && !www.text.Equals(string.Empty))
         {
 
-            Sprite loadedSprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(1, 1));
+            Sprite loadedSprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.one);
 
             Color[] pixels = loadedSprite.texture.GetPixels();
             for (int j = 0; j < pixels.Length; j++)
