@@ -4,12 +4,12 @@ using UnityEngine.UI;
 public class BannerAdjustment : MonoBehaviour
 {
     public RectTransform rect;
-    public float a;
+    public float defaultHeight;
     private void Awake()
     {
         rect = GetComponent<RectTransform>();
         // Cache the editor height so it can be restored whenever no banner is loaded.
-        a = rect.sizeDelta.y;
+        defaultHeight = rect.sizeDelta.y;
     }
     private void Update()
     {
@@ -27,7 +27,7 @@ public class BannerAdjustment : MonoBehaviour
         }
         else
         {
-            rect.sizeDelta = new Vector2(rect.sizeDelta.x, a);
+            rect.sizeDelta = new Vector2(rect.sizeDelta.x, defaultHeight);
         }
     }
 }

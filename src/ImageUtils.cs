@@ -30,8 +30,8 @@ using System.Collections.Generic;
  
          // Counted each processed pixel but never read.
          int safetyCounter = 0;
-         int semWidth = readTexture.width;
-         int semiHeight = readTexture.height;
+         int width = readTexture.width;
+         int height = readTexture.height;
          while (queue.Count > 0)
          {
 
@@ -40,7 +40,7 @@ using System.Collections.Generic;
              int b = currentPoint.y;
              // The queue can hold duplicates because a pixel is only marked when dequeued; more
              // entries than pixels in the texture is treated as runaway and aborts the fill.
-             if (queue.Count > semWidth * semiHeight) {throw new System.Exception("The algorithm is probably looping. Queue size: " + queue.Count);}
+             if (queue.Count > width * height) {throw new System.Exception("The algorithm is probably looping. Queue size: " + queue.Count);}
              
              // Skips pixels already marked, which stops revisits; a write pixel that already reads
              // exactly red is also skipped and its neighbours never queued.

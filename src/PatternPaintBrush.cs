@@ -5,14 +5,13 @@ public class PatternPaintBrush
 {
     public static Texture2D PaintOutBoundryPatterns(Vector2 from, Vector2 to ,float rad, float hardness,Texture2D paternText , Texture2D tex)
     {
-        float _r = rad;
         // This is the segment's bounding box, grown by the radius and clamped to the texture. For
         // example, from (5,10) to (40,10) with rad 8 on a 100×100 texture gives x 0..48 and y
         // 2..18, so a block of 48×16.
-        float _yMin = Mathf.Clamp(Mathf.Min(from.y, to.y) - _r, 0, tex.height);
-        float _xMin = Mathf.Clamp(Mathf.Min(from.x, to.x) - _r, 0, tex.width);
-        float _yMax = Mathf.Clamp(Mathf.Max(from.y, to.y) + _r, 0, tex.height);
-        float _xMax = Mathf.Clamp(Mathf.Max(from.x, to.x) + _r, 0, tex.width);
+        float _yMin = Mathf.Clamp(Mathf.Min(from.y, to.y) - rad, 0, tex.height);
+        float _xMin = Mathf.Clamp(Mathf.Min(from.x, to.x) - rad, 0, tex.width);
+        float _yMax = Mathf.Clamp(Mathf.Max(from.y, to.y) + rad, 0, tex.height);
+        float _xMax = Mathf.Clamp(Mathf.Max(from.x, to.x) + rad, 0, tex.width);
         float _w = _xMax - _xMin;
         float _h = _yMax - _yMin;
 
