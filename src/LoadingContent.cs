@@ -44,14 +44,14 @@ public class LoadingContent : MonoBehaviour
 		{
 			if(System.IO.Directory.Exists(System.IO.Path.Combine(Application.persistentDataPath, "SmallImages")) && System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.Combine(Application.persistentDataPath,"SmallImages"), "ImageName=" + i)))
 			{
-				byte[] fileContents1 = System.IO.File.ReadAllBytes(System.IO.Path.Combine(System.IO.Path.Combine(Application.persistentDataPath,"SmallImages"), "ImageName=" + i));
+				byte[] fileContents = System.IO.File.ReadAllBytes(System.IO.Path.Combine(System.IO.Path.Combine(Application.persistentDataPath,"SmallImages"), "ImageName=" + i));
 
 				// Constructor size is only a placeholder; LoadImage resizes the texture to the
 				// decoded image.
-				Texture2D Originalspritetexture1 = new Texture2D(256, 256, TextureFormat.RGB24, false);
-				Originalspritetexture1.LoadImage(fileContents1);
+				Texture2D Originalspritetexture = new Texture2D(256, 256, TextureFormat.RGB24, false);
+				Originalspritetexture.LoadImage(fileContents);
 
-				script.tex[i]=Originalspritetexture1;	
+				script.tex[i]=Originalspritetexture;	
 			}
 			else if(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath,"ImageName=" + i)))
 			{

@@ -259,13 +259,13 @@ public class PaintSceneUIScript : AdsCalling
             System.IO.Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "MyWork"));
         }
 
-        string path1 = Path.Combine(Application.persistentDataPath, "MyWork");
+        string folder = Path.Combine(Application.persistentDataPath, "MyWork");
 
         // The name is a timestamp to the second with no extension; two saves within one second
         // write the same file.
-        string path2 = Path.Combine(path1, System.DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss"));
+        string filePath = Path.Combine(folder, System.DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss"));
         byte[] dataToSave = texture.EncodeToPNG();
-        System.IO.File.WriteAllBytes(path2, dataToSave);
+        System.IO.File.WriteAllBytes(filePath, dataToSave);
         if (GlobalValues.previousScene.Equals("MyWork"))
         {
             Application.LoadLevel("MyWork");

@@ -31,9 +31,9 @@ public class buttonListening : MonoBehaviour
 
             // Promo textures are named "Ad" plus an index into appUrls, e.g. "Ad3" gives 3. Any
             // other name makes int.Parse throw.
-            int num = int.Parse(CurretlySelected.GetComponent<RawImage>().texture.name.Replace("Ad", string.Empty));
+            int appIndex = int.Parse(CurretlySelected.GetComponent<RawImage>().texture.name.Replace("Ad", string.Empty));
 
-            openExternalAppsLinks(num);
+            openExternalAppsLinks(appIndex);
 
             custom_ads.switchAds(CurretlySelected);
         }
